@@ -88,11 +88,11 @@ public static class Program
 
     static string Screen()
     {
-        string Where(string name) => GameObject.Find(name)?.transform.position.ToString() ?? "gone";
-        string Shows(string name) => GameObject.Find(name)?.GetComponent<Behaviour>().enabled == true ? "shown" : "hidden";
-        return $"{GameObject.Find("Time Text").GetComponent<Text>().text} | {GameObject.Find("Health Text").GetComponent<Text>().text}"
-            + $" | start text {Shows("Start Text")} | hint {Shows("Hold H Hint")} | controls list {Shows("Controls List")} | small control {Shows("Small Control")}"
-            + $" | ball {Where("Player")} | chaser {Where("Follow")} | camera {Where("Main Camera")} | whirlwind {Where("Whirlwind")}"
-            + $" | crystals {Engine.objects.Count(o => o.name == "Crystal(Clone)")}";
+        var shows = new[] { "Start Text", "Hold H Hint", "Controls List", "Small Control" }
+            .Select(n => n + (GameObject.Find(n)?.GetComponent<Behaviour>().enabled == true ? " shown" : " hidden"));
+        var places = new[] { "Player", "Follow", "Main Camera", "Whirlwind" }
+            .Select(n => n + " " + (GameObject.Find(n)?.transform.position.ToString() ?? "gone"));
+        var texts = new[] { "Time Text", "Health Text" }.Select(n => GameObject.Find(n).GetComponent<Text>().text);
+        return string.Join(" | ", texts.Concat(shows).Concat(places)) + " | crystals " + Engine.objects.Count(o => o.name == "Crystal(Clone)");
     }
 }

@@ -21,7 +21,7 @@ public class Object
     // Copies the object and its components with their field values; each copy gets its own Start.
     public static GameObject Instantiate(GameObject original, Vector3 position, Quaternion rotation)
     {
-        var copy = new GameObject(original.name + "(Clone)") { tag = original.tag, active = original.active };
+        var copy = new GameObject(original.name + "(Clone)") { tag = original.tag };
         copy.components = original.components.Select(c => (Component)c.MemberwiseClone()).ToList();
         foreach (var component in copy.components)
         {
@@ -224,7 +224,7 @@ public static class Engine
     {
         Input.before = Input.held;
         Input.held = new HashSet<KeyCode>(keys);
-        while (Live().FirstOrDefault(b => !b.started) is MonoBehaviour behaviour)
+        while (Live(false).FirstOrDefault() is MonoBehaviour behaviour)
         {
             behaviour.started = true;
             Call(behaviour, "Start");
@@ -244,7 +244,8 @@ public static class Engine
 
     static IEnumerable<T> Active<T>() => objects.Where(o => o.active).SelectMany(o => o.components.OfType<T>());
 
-    static List<MonoBehaviour> Live() => Active<MonoBehaviour>().Where(b => b.enabled).ToList();
+    // Behaviours made during a frame get their Start before their first Update.
+    static List<MonoBehaviour> Live(bool started = true) => Active<MonoBehaviour>().Where(b => b.enabled && b.started == started).ToList();
 
     // Found by name, private ones included, and skipped once the object or behaviour is off.
     static void Call(MonoBehaviour behaviour, string method, params object[] args)
