@@ -58,9 +58,10 @@ public static class Program
         whirlwind.AddComponent<AudioSource>();
         var push = whirlwind.AddComponent<BoostPush>();
         push.speedtornado = 3;
-        push.target = Enumerable.Range(0, 10).Select(i => new GameObject("Waypoint " + i).transform).ToArray();
+        push.target = new Transform[10];
         for (int i = 0; i < 10; i++)
         {
+            push.target[i] = new GameObject("Waypoint " + i).transform;
             push.target[i].position = new Vector3(20 * MathF.Cos(i * MathF.PI / 5), 0.65f, 20 * MathF.Sin(i * MathF.PI / 5));
         }
 

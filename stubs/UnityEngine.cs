@@ -265,10 +265,11 @@ public static class Engine
             body.transform.position = body.transform.position + body.velocity * Time.deltaTime;
         }
         var colliders = Active<Collider>().ToList();
-        foreach (var a in colliders)
+        for (int i = 0; i < colliders.Count; i++)
         {
-            foreach (var b in colliders.Skip(colliders.IndexOf(a) + 1))
+            for (int j = i + 1; j < colliders.Count; j++)
             {
+                Collider a = colliders[i], b = colliders[j];
                 bool touching = a.gameObject.active && b.gameObject.active && (a.isTrigger || b.isTrigger)
                     && (a.GetComponent<Rigidbody>() ?? b.GetComponent<Rigidbody>()) != null
                     && (a.transform.position - b.transform.position).magnitude < a.radius + b.radius;
@@ -278,10 +279,12 @@ public static class Engine
                 }
                 else if (overlaps.Add((a, b)))
                 {
-                    a.gameObject.components.OfType<MonoBehaviour>().ToList().ForEach(m => Call(m, "OnTriggerEnter", b));
-                    b.gameObject.components.OfType<MonoBehaviour>().ToList().ForEach(m => Call(m, "OnTriggerEnter", a));
+                    Enter(a, b);
+                    Enter(b, a);
                 }
             }
         }
     }
+
+    static void Enter(Collider self, Collider other) => self.gameObject.components.OfType<MonoBehaviour>().ToList().ForEach(m => Call(m, "OnTriggerEnter", other));
 }
