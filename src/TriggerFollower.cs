@@ -40,8 +40,8 @@ public class TriggerFollower : MonoBehaviour
             
                 }
                 // Vector from player to chaser; negated it knocks the player away from the chaser.
-                Vector3 away = transform.position - other.transform.position;
-                away.Normalize();
+                Vector3 toChaser = transform.position - other.transform.position;
+                toChaser.Normalize();
             // Knockback is 300 while the chaser's followspeed is at most 5, 400 after it has sped
             // up.
             if (GameObject.Find("Follow").GetComponent<FollowingScript>().followspeed <= 5)
@@ -52,7 +52,7 @@ public class TriggerFollower : MonoBehaviour
             {
                 power = 400;
             }
-                other.GetComponent<Rigidbody>().AddForce(-away * power);
+                other.GetComponent<Rigidbody>().AddForce(-toChaser * power);
                 healthText.text = "Health" + GameObject.Find("Player").GetComponent<MoveBall>().health;
             // At zero or below, health is clamped to 0 and the player deactivated, which stops the
             // camera, chaser and whirlwinds that look it up by name.
